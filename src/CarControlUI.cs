@@ -35,7 +35,7 @@ public class CarControlUI : MonoBehaviour
 
     void Start()
     {
-     
+        StartCoroutine(ExhaustTimer());
     }
 
     IEnumerator ExhaustTimer()
@@ -298,12 +298,12 @@ public class CarControlUI : MonoBehaviour
             SteerInput = 0;
         }
 
-        if (Input.GetKey(KeyCode.Q))
+        if (Input.GetKeyDown(KeyCode.Q))
         {
             Shift(1);
         }
 
-        if (Input.GetKey(KeyCode.E)) Shift(0);
+        if (Input.GetKeyDown(KeyCode.E)) Shift(0);
     }
 
 

@@ -1,0 +1,208 @@
+// The scene list, built in code as the engine would load it: 0 main menu, 1 garage with the car shops and
+// parts shop, 2 the online city. Objects with no script are blank placeholders where art would be.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using VehicleBehaviour;
+using Object = UnityEngine.Object;
+
+public static class Scenes
+{
+    static CarList catalogue;
+    static GameObject Block, Road, Corner;
+
+    public static void Build(int scene)
+    {
+        if (scene == 0) MainMenu();
+        else if (scene == 1) Garage();
+        else City();
+    }
+
+    static GameObject Obj(string name, Transform parent = null, bool active = true)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent);
+        g.SetActive(active);
+        return g;
+    }
+
+    static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component, new() => Obj(name, parent, active).AddComponent<T>();
+
+    static Text Label(string name, Transform parent, string text = "")
+    {
+        var label = Add<Text>(name, parent);
+        label.text = text;
+        return label;
+    }
+
+    // a button that the scene wires itself shows its name; the others are wired by their scripts
+    static Button Btn(string name, Transform parent = null, Action click = null)
+    {
+        var button = Add<Button>(name, parent);
+        if (click == null) return button;
+        button.onClick.AddListener(click);
+        Label("Button", button.transform, name);
+        return button;
+    }
+
+    static T With<T>(string name, Transform parent = null) where T : Component, new() => Btn(name, parent).gameObject.AddComponent<T>();
+
+    static WarningMessagebox Warning()
+    {
+        var box = Add<WarningMessagebox>("Warning", null, false);
+        box.Message = Label("Message", box.transform);
+        return box;
+    }
+
+    static Cars Car(string name, float price, bool turbo, Transform assets)
+    {
+        var kar = Add<ralrito.KarController>(name, assets);
+        var model = kar.gameObject;
+        kar.Vehiclecontroller = model.AddComponent<WheelVehicle>();
+        kar.isTurbo = turbo;
+        kar.blowSound = model.AddComponent<AudioSource>();
+        kar.ExhaustFire = model.AddComponent<AudioSource>();
+        kar.exhaust = model.AddComponent<ralrito.Exhaust>();
+        kar.exhaust.Flame = Obj("Flame", kar.transform, false);
+        model.AddComponent<PhotonView>();
+        return new Cars { CarName = name, CarPrice = price, Model = model };
+    }
+
+    static Core MakeCore()
+    {
+        if (catalogue == null)
+        {
+            var assets = Obj("Assets", null, false).transform;
+            Object.DontDestroyOnLoad(assets.gameObject);
+            (Block, Road, Corner) = (Obj("Block", assets), Obj("Road", assets), Obj("Corner", assets));
+            catalogue = new CarList { Cars = { Car("Turbo Hatch", 900, true, assets), Car("V8 Coupe", 4000, false, assets) } };
+        }
+        Add<SceneLoader>("SceneLoader");
+        var core = Add<Core>("Core");
+        core.carshop = core.gameObject.AddComponent<CarShops>();
+        core.carshop.isUsed = true;
+        core.carshop.CarList = catalogue;
+        core.warningmessagebox = Warning();
+        return core;
+    }
+
+    static void MainMenu()
+    {
+        Add<SceneLoader>("SceneLoader");
+        var menu = Add<MainMenu>("MainMenu");
+        menu.warningMessage = Warning();
+        menu.ContinueButton = Btn("Continue", null, menu.ContinueGame).gameObject;
+        menu.ContinueButton.SetActive(false);
+        menu.RequestPermission = Obj("RequestPermission", null, false);
+        Label("Permission", menu.RequestPermission.transform, "Storage permission is needed to save and load the game");
+        Btn("New Game", null, menu.StartNewGame);
+        Btn("Quit", null, menu.Quit);
+    }
+
+    static CarsSelectBttn CarButton(Core core, Transform parent)
+    {
+        var button = With<CarsSelectBttn>("CarButton", parent);
+        button.core = core;
+        button.CarMenu = core.carMenu.gameObject;
+        button.Carname = Label("Carname", button.transform);
+        button.CarPrice = Label("CarPrice", button.transform);
+        button.ButtnImag = Add<RawImage>("Image", button.transform);
+        return button;
+    }
+
+    static void Garage()
+    {
+        var core = MakeCore();
+        var menu = core.carMenu = Add<CarMenu>("CarMenu", null, false);
+        menu.core = core;
+        menu.carMenu = menu.gameObject;
+        menu.InfoText = Label("CarInfo", menu.transform);
+        menu.BuySellButton = Btn("BuySell", menu.transform);
+        menu.ButtonName = Label("ButtonName", menu.BuySellButton.transform);
+        menu.Exit = Btn("Exit", menu.transform);
+        menu.Scrollview = Add<ScrollRect>("CarMenuScroll", menu.transform);
+        core.GarageCarSpawn = new[] { Obj("GarageSpawn").transform };
+        core.UsedCarSpawn = new[] { Obj("UsedCarSpawn").transform };
+        core.CarPartsPreview = Obj("PartsPreview").transform;
+        core.RenderCamera = Add<Camera>("RenderCamera");
+
+        var garage = core.garage = core.gameObject.AddComponent<Garage>();
+        var panel = Obj("GaragePanel");
+        garage.core = core;
+        garage.CarSelectContent = Obj("CarList", panel.transform).transform;
+        garage.GarageContent = Obj("PartsList", panel.transform).transform;
+        garage.dropDownPartType = Add<Dropdown>("PartsType", panel.transform);
+        garage.UnMountButton = Btn("UnMount", panel.transform, garage.UnMountPartmode);
+        garage.UnMountButton.gameObject.AddComponent<Image>();
+        garage.CarsSelectBttn = CarButton(core, null).gameObject;
+        garage.CarsSelectBttn.SetActive(false);
+        garage.PartsButton = Btn("PartButton").gameObject;
+        garage.PartsButton.SetActive(false);
+        Label("PartName", garage.PartsButton.transform);
+        Label("PartPrice", garage.PartsButton.transform);
+        var colours = new[] { "Red", "Blue", "Black" };
+        for (int i = 0; i < colours.Length; i++)
+        {
+            var colour = With<ColorButton>(colours[i], panel.transform);
+            (colour.core, colour.ColorIndex) = (core, i);
+        }
+        var decals = new[] { "Flames", "Stripes" };
+        for (int i = 0; i < decals.Length; i++)
+        {
+            var decal = With<DecalButton>("Decal", panel.transform);
+            (decal.core, decal.DecalIndex, decal.DecalName) = (core, i, Label("DecalName", decal.transform, decals[i]));
+        }
+        var info = Add<PartsInfo>("PartsInfo", panel.transform);
+        info.ExitButton = Btn("Close", info.transform);
+
+        var used = core.CarShopUI = Obj("UsedCars", null, false);
+        var cars = catalogue.Cars;
+        for (int i = 0; i < cars.Count; i++)
+        {
+            var button = CarButton(core, used.transform);
+            (button.GarageMode, button.Carnum, button.Carname.text, button.CarPrice.text) = (false, i, cars[i].CarName, cars[i].CarPrice.ToString("C0"));
+        }
+
+        var partsShop = Add<PartsShopUI>("PartsShop", null, false);
+        partsShop.scrollRect = partsShop.gameObject.AddComponent<ScrollRect>();
+        var shop = partsShop.shop = partsShop.gameObject.AddComponent<Shop>();
+        (shop.core, shop.PartsButton) = (core, garage.PartsButton);
+        shop.Content = Obj("ShopList", partsShop.transform).transform;
+        shop.dropDownPartType = Add<Dropdown>("ShopPartsType", partsShop.transform);
+        shop.engineParts = new List<EngineParts> { new() { PartsName = "Cold Air Intake", PartsPrice = 250 }, new() { PartsName = "Forged Pistons", PartsPrice = 900 } };
+        shop.transmissionParts = new List<TransmissionParts> { new() { PartsName = "Close Ratio Gearbox", PartsPrice = 1200 } };
+        shop.driveParts = new List<DriveParts> { new() { PartsName = "Limited Slip Diff", PartsPrice = 700 } };
+        shop.bodyParts = new List<BodyParts> { new() { PartsName = "Carbon Hood", PartsPrice = 600 } };
+
+        var panels = new[] { panel, used, partsShop.gameObject };
+        void Show(GameObject shown) { foreach (var p in panels) p.SetActive(p == shown); }
+        Btn("Garage", null, () => { Show(panel); garage.CarsUpdate(); });
+        Btn("Used Cars", null, () => Show(used));
+        Btn("Parts Shop", null, () => Show(partsShop.gameObject));
+    }
+
+    static void City()
+    {
+        var core = MakeCore();
+        var online = Add<OnlineManager>("Online");
+        (online.ConnectOnStart, online.SpawnLocation) = (true, Obj("SpawnLocation").transform);
+        online.gameObject.AddComponent<PhotonView>().viewID = 1;
+
+        var camera = Add<Camera>("Camera");
+        var control = core.CameraControl = camera.gameObject.AddComponent<CamControl>();
+        control.vehicleCamercaController = camera.gameObject.AddComponent<VehicleCameraController>();
+        control.vehicleCamercaController.enabled = false;
+        var icon = Add<IconLookAt>("Icon");
+        (icon.Camera, icon.transform.position) = (camera.transform, new Vector3(0, 5, 50));
+
+        var city = Add<ProceduralCity>("City");
+        (city.BuildAtRuntime, city.CityBlocks, city.StreetRoads) = (true, new[] { Block }, new[] { Road, Corner });
+
+        var hud = core.CarControlUI = Add<CarControlUI>("HUD", null, false);
+        (hud.RPMNeedle, hud.BoostNeedle) = (Obj("RPMNeedle", hud.transform).transform, Obj("BoostNeedle", hud.transform).transform);
+        (hud.RPMDigit, hud.GearDigit, hud.Speed) = (Label("RPM", hud.transform), Label("Gear", hud.transform), Label("Speed", hud.transform));
+        hud.BoostGuage = Obj("BoostGauge", hud.transform);
+        hud.MaxPsi = Label("MaxPsi", hud.BoostGuage.transform);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class BodyParts
+{
+    public string PartsName;
+    public float PartsPrice;
+}

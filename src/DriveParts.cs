@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class DriveParts
+{
+    public string PartsName;
+    public float PartsPrice;
+}
