@@ -29,7 +29,7 @@ public class Core : MonoBehaviour
     public int ChosenColor;
     GameObject ShownCar;
 
-    static string SavePath { get { return Path.Combine(Application.persistentDataPath, "GameSave.json"); } }
+    static string SavePath => Path.Combine(Application.persistentDataPath, "GameSave.json");
 
     void Awake()
     {
@@ -47,16 +47,13 @@ public class Core : MonoBehaviour
         }
     }
 
-    public static bool CheckForGameSave() { return File.Exists(SavePath); }
+    public static bool CheckForGameSave() => File.Exists(SavePath);
 
-    public static void SaveGame() { File.WriteAllText(SavePath, JsonUtility.ToJson(Data.GameSave)); }
+    public static void SaveGame() => File.WriteAllText(SavePath, JsonUtility.ToJson(Data.GameSave));
 
-    public static float CalculateCarPrice(Cars car) { return car.CarPrice * 0.7f; }
+    public static float CalculateCarPrice(Cars car) => car.CarPrice * 0.7f;
 
-    public static void ButtonPoolInit(GameObject button, List<GameObject> pool, Transform content, int count)
-    {
-        GrowPool(count, content, button, pool);
-    }
+    public static void ButtonPoolInit(GameObject button, List<GameObject> pool, Transform content, int count) => GrowPool(count, content, button, pool);
 
     public static void GrowPool(int count, Transform content, GameObject button, List<GameObject> pool)
     {
@@ -69,7 +66,7 @@ public class Core : MonoBehaviour
         }
     }
 
-    public static void ReturnPool(List<GameObject> pool) { pool.ForEach(b => b.SetActive(false)); }
+    public static void ReturnPool(List<GameObject> pool) => pool.ForEach(b => b.SetActive(false));
 
     public void InstantiateCar(int index, List<Cars> cars, Transform spawn)
     {
@@ -85,10 +82,7 @@ public class Core : MonoBehaviour
         return model;
     }
 
-    public void MergeNetworkCar(Cars car)
-    {
-        car.Model = carshop.CarList.Cars.First(c => c.CarName == car.CarName).Model;
-    }
+    public void MergeNetworkCar(Cars car) => car.Model = carshop.CarList.Cars.First(c => c.CarName == car.CarName).Model;
 
     public void CarMenu()
     {

@@ -7,38 +7,24 @@ namespace ralrito
     {
         public WheelVehicle Vehiclecontroller;
         public float[] GearRatios = { 3.6f, 2.2f, 1.5f, 1.1f, 0.9f };
-        public float FinalDrive = 3.7f;
-        public float WheelRadius = 0.33f;
-        public float IdleRPM = 900;
-        public float MaxEngineRPM = 7500;
+        public float FinalDrive = 3.7f, WheelRadius = 0.33f, IdleRPM = 900, MaxEngineRPM = 7500;
         public int CurrentGear;
         public bool isTurbo;
-        public float maxTurboPsi = 15;
-        public float turboPsi;
-        public AudioSource blowSound;
-        public AudioSource ExhaustFire;
+        public float maxTurboPsi = 15, turboPsi;
+        public AudioSource blowSound, ExhaustFire;
         public Exhaust exhaust;
 
-        public float SpeedMPH { get { return Vehiclecontroller.Speed * 2.237f; } }
+        public float SpeedMPH => Vehiclecontroller.Speed * 2.237f;
 
-        public float EngineRPM
-        {
-            get
-            {
-                float wheelRPM = Mathf.Abs(Vehiclecontroller.Speed) / (2 * Mathf.PI * WheelRadius) * 60;
-                return Mathf.Clamp(wheelRPM * GearRatios[CurrentGear] * FinalDrive, IdleRPM, MaxEngineRPM);
-            }
-        }
+        // wheel revolutions a minute through the gear and the final drive
+        public float EngineRPM => Mathf.Clamp(Mathf.Abs(Vehiclecontroller.Speed) / (2 * Mathf.PI * WheelRadius) * 60 * GearRatios[CurrentGear] * FinalDrive, IdleRPM, MaxEngineRPM);
 
         public void ShiftUp() { if (CurrentGear < GearRatios.Length - 1) CurrentGear++; }
 
         public void DownShift() { if (CurrentGear > 0) CurrentGear--; }
 
         // no tyres in the physics: full throttle in first gear at low speed spins the driven wheels
-        public bool DetectSlip()
-        {
-            return Vehiclecontroller.throttleInput > 0.5f && CurrentGear == 0 && Mathf.Abs(SpeedMPH) < 10;
-        }
+        public bool DetectSlip() => Vehiclecontroller.throttleInput > 0.5f && CurrentGear == 0 && Mathf.Abs(SpeedMPH) < 10;
 
         void Update()
         {

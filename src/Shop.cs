@@ -9,10 +9,10 @@ public class Shop : MonoBehaviour
     public GameObject PartsButton;
     public Transform Content;
     public Dropdown dropDownPartType;
-    public List<EngineParts> engineParts = new List<EngineParts>();
-    public List<TransmissionParts> transmissionParts = new List<TransmissionParts>();
-    public List<DriveParts> driveParts = new List<DriveParts>();
-    public List<BodyParts> bodyParts = new List<BodyParts>();
+    public List<EngineParts> engineParts;
+    public List<TransmissionParts> transmissionParts;
+    public List<DriveParts> driveParts;
+    public List<BodyParts> bodyParts;
     List<GameObject> PartsButtons = new List<GameObject>();
 
     public void DropDownPartsType(int index)

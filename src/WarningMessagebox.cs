@@ -6,11 +6,9 @@ public class WarningMessagebox : MonoBehaviour
     public Text Message;
     float HideTime;
 
-    public void WarningMessage(string text, float seconds = 3) { Show(text, Color.red, seconds); }
-
-    public void GreenMessage(string text, float seconds) { Show(text, Color.green, seconds); }
-
-    public void PromptMessage(string text) { Show(text, Color.white, 0); }
+    public void WarningMessage(string text, float seconds = 3) => Show(text, Color.red, seconds);
+    public void GreenMessage(string text, float seconds) => Show(text, Color.green, seconds);
+    public void PromptMessage(string text) => Show(text, Color.white, 0);
 
     void Show(string text, Color color, float seconds)
     {

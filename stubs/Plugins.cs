@@ -1,5 +1,5 @@
 // Plain stand-ins for outside plug-ins (not the real ones): Google Play Games sign-in, answering from SignInSucceeds;
-// the Android permission plug-in, answering from Granted and UserGrants; MeshTK's mesh merging, the renderer's work.
+// the Android permission plug-in and its dialog, answering from Granted and UserGrants; MeshTK's mesh merging, the renderer's work.
 using System;
 using UnityEngine;
 
@@ -36,9 +36,14 @@ public static class AndroidPermissionsManager
     public static bool Granted, UserGrants = true;
     public static bool IsPermissionGranted(string permission) => Granted;
 
-    public static void RequestPermission(string[] permissions, AndroidPermissionCallback callback)
+    // the system dialog answers on the next frame
+    public static void RequestPermission(string[] permissions, AndroidPermissionCallback callback) =>
+        new GameObject("PermissionDialog").AddComponent<Dialog>().answer = () => { foreach (var p in permissions) ((Granted = UserGrants) ? callback.granted : callback.denied)(p); };
+
+    class Dialog : MonoBehaviour
     {
-        foreach (var p in permissions) ((Granted = UserGrants) ? callback.granted : callback.denied)(p);
+        internal Action answer;
+        void Update() { answer(); Destroy(gameObject); }
     }
 }
 
