@@ -1,5 +1,5 @@
-// The scene list, built in code as the engine would load it: 0 main menu, 1 garage with the car shops and
-// parts shop, 2 the online city. Objects with no script are blank placeholders where art would be.
+// The scene list, built as the engine would load it: 0 main menu, 1 garage with the car shops and parts shop,
+// 2 the online city. Objects with no script are blank placeholders where art would be.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,20 +29,20 @@ public static class Scenes
 
     static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component, new() => Obj(name, parent, active).AddComponent<T>();
 
-    static Text Label(string name, Transform parent, string text = "")
+    static Text Label(string name, Component parent, string text = "")
     {
-        var label = Add<Text>(name, parent);
+        var label = Add<Text>(name, parent.transform);
         label.text = text;
         return label;
     }
 
-    // a button that the scene wires itself shows its name; the others are wired by their scripts
+    // a button that the scene wires shows its name; the others are wired by their own scripts
     static Button Btn(string name, Transform parent = null, Action click = null)
     {
         var button = Add<Button>(name, parent);
         if (click == null) return button;
         button.onClick.AddListener(click);
-        Label("Button", button.transform, name);
+        Label("Button", button, name);
         return button;
     }
 
@@ -51,39 +51,36 @@ public static class Scenes
     static WarningMessagebox Warning()
     {
         var box = Add<WarningMessagebox>("Warning", null, false);
-        box.Message = Label("Message", box.transform);
+        box.Message = Label("Message", box);
         return box;
     }
 
     static Cars Car(string name, float price, bool turbo, Transform assets)
     {
         var kar = Add<ralrito.KarController>(name, assets);
-        var model = kar.gameObject;
-        kar.Vehiclecontroller = model.AddComponent<WheelVehicle>();
+        kar.Vehiclecontroller = kar.gameObject.AddComponent<WheelVehicle>();
         kar.isTurbo = turbo;
-        kar.blowSound = model.AddComponent<AudioSource>();
-        kar.ExhaustFire = model.AddComponent<AudioSource>();
-        kar.exhaust = model.AddComponent<ralrito.Exhaust>();
+        kar.blowSound = kar.gameObject.AddComponent<AudioSource>();
+        kar.ExhaustFire = kar.gameObject.AddComponent<AudioSource>();
+        kar.exhaust = kar.gameObject.AddComponent<ralrito.Exhaust>();
         kar.exhaust.Flame = Obj("Flame", kar.transform, false);
-        model.AddComponent<PhotonView>();
-        return new Cars { CarName = name, CarPrice = price, Model = model };
+        kar.gameObject.AddComponent<PhotonView>();
+        return new Cars { CarName = name, CarPrice = price, Model = kar.gameObject };
     }
 
     static Core MakeCore()
     {
         if (catalogue == null)
         {
-            var assets = Obj("Assets", null, false).transform;
-            Object.DontDestroyOnLoad(assets.gameObject);
-            (Block, Road, Corner) = (Obj("Block", assets), Obj("Road", assets), Obj("Corner", assets));
-            catalogue = new CarList { Cars = { Car("Turbo Hatch", 900, true, assets), Car("V8 Coupe", 4000, false, assets) } };
+            var assets = Obj("Assets", null, false);
+            Object.DontDestroyOnLoad(assets);
+            (Block, Road, Corner) = (Obj("Block", assets.transform), Obj("Road", assets.transform), Obj("Corner", assets.transform));
+            catalogue = new CarList { Cars = { Car("Turbo Hatch", 900, true, assets.transform), Car("V8 Coupe", 4000, false, assets.transform) } };
         }
         Add<SceneLoader>("SceneLoader");
         var core = Add<Core>("Core");
         core.carshop = core.gameObject.AddComponent<CarShops>();
-        core.carshop.isUsed = true;
-        core.carshop.CarList = catalogue;
-        core.warningmessagebox = Warning();
+        (core.carshop.isUsed, core.carshop.CarList, core.warningmessagebox) = (true, catalogue, Warning());
         return core;
     }
 
@@ -100,13 +97,11 @@ public static class Scenes
         Btn("Quit", null, menu.Quit);
     }
 
-    static CarsSelectBttn CarButton(Core core, Transform parent)
+    static CarsSelectBttn CarButton(Core core, Transform parent, bool garageMode, string name = "", string price = "")
     {
         var button = With<CarsSelectBttn>("CarButton", parent);
-        button.core = core;
-        button.CarMenu = core.carMenu.gameObject;
-        button.Carname = Label("Carname", button.transform);
-        button.CarPrice = Label("CarPrice", button.transform);
+        (button.core, button.CarMenu, button.GarageMode) = (core, core.carMenu.gameObject, garageMode);
+        (button.Carname, button.CarPrice) = (Label("Carname", button, name), Label("CarPrice", button, price));
         button.ButtnImag = Add<RawImage>("Image", button.transform);
         return button;
     }
@@ -115,69 +110,54 @@ public static class Scenes
     {
         var core = MakeCore();
         var menu = core.carMenu = Add<CarMenu>("CarMenu", null, false);
-        menu.core = core;
-        menu.carMenu = menu.gameObject;
-        menu.InfoText = Label("CarInfo", menu.transform);
+        (menu.core, menu.carMenu, menu.InfoText) = (core, menu.gameObject, Label("CarInfo", menu));
         menu.BuySellButton = Btn("BuySell", menu.transform);
-        menu.ButtonName = Label("ButtonName", menu.BuySellButton.transform);
-        menu.Exit = Btn("Exit", menu.transform);
+        (menu.ButtonName, menu.Exit) = (Label("ButtonName", menu.BuySellButton), Btn("Exit", menu.transform));
         menu.Scrollview = Add<ScrollRect>("CarMenuScroll", menu.transform);
-        core.GarageCarSpawn = new[] { Obj("GarageSpawn").transform };
-        core.UsedCarSpawn = new[] { Obj("UsedCarSpawn").transform };
-        core.CarPartsPreview = Obj("PartsPreview").transform;
-        core.RenderCamera = Add<Camera>("RenderCamera");
+        (core.GarageCarSpawn, core.UsedCarSpawn) = (new[] { Obj("GarageSpawn").transform }, new[] { Obj("UsedCarSpawn").transform });
+        (core.CarPartsPreview, core.RenderCamera) = (Obj("PartsPreview").transform, Add<Camera>("RenderCamera"));
 
         var garage = core.garage = core.gameObject.AddComponent<Garage>();
-        var panel = Obj("GaragePanel");
-        garage.core = core;
-        garage.CarSelectContent = Obj("CarList", panel.transform).transform;
-        garage.GarageContent = Obj("PartsList", panel.transform).transform;
-        garage.dropDownPartType = Add<Dropdown>("PartsType", panel.transform);
-        garage.UnMountButton = Btn("UnMount", panel.transform, garage.UnMountPartmode);
+        var panel = Obj("GaragePanel").transform;
+        (garage.core, garage.CarSelectContent, garage.GarageContent) = (core, Obj("CarList", panel).transform, Obj("PartsList", panel).transform);
+        (garage.dropDownPartType, garage.UnMountButton) = (Add<Dropdown>("PartsType", panel), Btn("UnMount", panel, garage.UnMountPartmode));
         garage.UnMountButton.gameObject.AddComponent<Image>();
-        garage.CarsSelectBttn = CarButton(core, null).gameObject;
+        (garage.CarsSelectBttn, garage.PartsButton) = (CarButton(core, null, true).gameObject, Btn("PartButton").gameObject);
         garage.CarsSelectBttn.SetActive(false);
-        garage.PartsButton = Btn("PartButton").gameObject;
         garage.PartsButton.SetActive(false);
         Label("PartName", garage.PartsButton.transform);
         Label("PartPrice", garage.PartsButton.transform);
         var colours = new[] { "Red", "Blue", "Black" };
         for (int i = 0; i < colours.Length; i++)
         {
-            var colour = With<ColorButton>(colours[i], panel.transform);
+            var colour = With<ColorButton>(colours[i], panel);
             (colour.core, colour.ColorIndex) = (core, i);
         }
         var decals = new[] { "Flames", "Stripes" };
         for (int i = 0; i < decals.Length; i++)
         {
-            var decal = With<DecalButton>("Decal", panel.transform);
-            (decal.core, decal.DecalIndex, decal.DecalName) = (core, i, Label("DecalName", decal.transform, decals[i]));
+            var decal = With<DecalButton>("Decal", panel);
+            (decal.core, decal.DecalIndex, decal.DecalName) = (core, i, Label("DecalName", decal, decals[i]));
         }
-        var info = Add<PartsInfo>("PartsInfo", panel.transform);
+        var info = Add<PartsInfo>("PartsInfo", panel);
         info.ExitButton = Btn("Close", info.transform);
 
         var used = core.CarShopUI = Obj("UsedCars", null, false);
-        var cars = catalogue.Cars;
-        for (int i = 0; i < cars.Count; i++)
-        {
-            var button = CarButton(core, used.transform);
-            (button.GarageMode, button.Carnum, button.Carname.text, button.CarPrice.text) = (false, i, cars[i].CarName, cars[i].CarPrice.ToString("C0"));
-        }
+        for (int i = 0; i < catalogue.Cars.Count; i++)
+            CarButton(core, used.transform, false, catalogue.Cars[i].CarName, catalogue.Cars[i].CarPrice.ToString("C0")).Carnum = i;
 
         var partsShop = Add<PartsShopUI>("PartsShop", null, false);
-        partsShop.scrollRect = partsShop.gameObject.AddComponent<ScrollRect>();
         var shop = partsShop.shop = partsShop.gameObject.AddComponent<Shop>();
-        (shop.core, shop.PartsButton) = (core, garage.PartsButton);
-        shop.Content = Obj("ShopList", partsShop.transform).transform;
-        shop.dropDownPartType = Add<Dropdown>("ShopPartsType", partsShop.transform);
+        (partsShop.scrollRect, shop.core, shop.PartsButton) = (partsShop.gameObject.AddComponent<ScrollRect>(), core, garage.PartsButton);
+        (shop.Content, shop.dropDownPartType) = (Obj("ShopList", partsShop.transform).transform, Add<Dropdown>("ShopPartsType", partsShop.transform));
         shop.engineParts = new List<EngineParts> { new() { PartsName = "Cold Air Intake", PartsPrice = 250 }, new() { PartsName = "Forged Pistons", PartsPrice = 900 } };
         shop.transmissionParts = new List<TransmissionParts> { new() { PartsName = "Close Ratio Gearbox", PartsPrice = 1200 } };
         shop.driveParts = new List<DriveParts> { new() { PartsName = "Limited Slip Diff", PartsPrice = 700 } };
         shop.bodyParts = new List<BodyParts> { new() { PartsName = "Carbon Hood", PartsPrice = 600 } };
 
-        var panels = new[] { panel, used, partsShop.gameObject };
+        var panels = new[] { panel.gameObject, used, partsShop.gameObject };
         void Show(GameObject shown) { foreach (var p in panels) p.SetActive(p == shown); }
-        Btn("Garage", null, () => { Show(panel); garage.CarsUpdate(); });
+        Btn("Garage", null, () => { Show(panel.gameObject); garage.CarsUpdate(); });
         Btn("Used Cars", null, () => Show(used));
         Btn("Parts Shop", null, () => Show(partsShop.gameObject));
     }
@@ -188,20 +168,18 @@ public static class Scenes
         var online = Add<OnlineManager>("Online");
         (online.ConnectOnStart, online.SpawnLocation) = (true, Obj("SpawnLocation").transform);
         online.gameObject.AddComponent<PhotonView>().viewID = 1;
-
         var camera = Add<Camera>("Camera");
         var control = core.CameraControl = camera.gameObject.AddComponent<CamControl>();
         control.vehicleCamercaController = camera.gameObject.AddComponent<VehicleCameraController>();
         control.vehicleCamercaController.enabled = false;
         var icon = Add<IconLookAt>("Icon");
         (icon.Camera, icon.transform.position) = (camera.transform, new Vector3(0, 5, 50));
-
         var city = Add<ProceduralCity>("City");
         (city.BuildAtRuntime, city.CityBlocks, city.StreetRoads) = (true, new[] { Block }, new[] { Road, Corner });
 
         var hud = core.CarControlUI = Add<CarControlUI>("HUD", null, false);
         (hud.RPMNeedle, hud.BoostNeedle) = (Obj("RPMNeedle", hud.transform).transform, Obj("BoostNeedle", hud.transform).transform);
-        (hud.RPMDigit, hud.GearDigit, hud.Speed) = (Label("RPM", hud.transform), Label("Gear", hud.transform), Label("Speed", hud.transform));
+        (hud.RPMDigit, hud.GearDigit, hud.Speed) = (Label("RPM", hud), Label("Gear", hud), Label("Speed", hud));
         hud.BoostGuage = Obj("BoostGauge", hud.transform);
         hud.MaxPsi = Label("MaxPsi", hud.BoostGuage.transform);
     }

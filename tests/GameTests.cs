@@ -93,3 +93,61 @@ public class MenuTests : Play
         Assert.Null(Message);
     }
 }
+
+public class GarageTests : Play
+{
+    [Fact]
+    public void UsedCarShopSellsOnlyWhatTheMoneyBuys()
+    {
+        Run("call MainMenu.StartNewGame", "click Used Cars", "click V8 Coupe");
+        Assert.Equal(new[] { "Buy" }, Texts("ButtonName"));
+        Run("click Buy");
+        Assert.Equal("Not enough money to buy V8 Coupe!", Message);
+        Assert.Empty(Data.GameSave.CarsOwn);
+        Run("click Turbo Hatch");
+        Assert.Equal("Turbo Hatch(Clone)", Find<KarController>().gameObject.name);
+        Run("click Buy");
+        Assert.Equal(100, Data.GameSave.Money);
+        Assert.Null(Find<CarMenu>());
+        Assert.Contains("Turbo Hatch", Save);
+    }
+
+    [Fact]
+    public void GarageListsChoosesAndSellsOwnedCars()
+    {
+        BuyHatch();
+        Data.GameSave.Money = 2000;
+        Run("click Turbo Hatch", "click Buy", "click Turbo Hatch", "click Buy", "click Garage");
+        Assert.Equal(new[] { "$630", "$630", "$630" }, Texts("CarPrice"));
+        Assert.NotNull(Find<CarsSelectBttn>().ButtnImag.texture);
+        Run("click Turbo Hatch", "click Turbo Hatch");
+        Assert.Single(Object.FindObjectsOfType<KarController>());
+        Assert.Equal(new[] { "Sell" }, Texts("ButtonName"));
+        Run("click Sell");
+        Assert.Equal(830, Data.GameSave.Money);
+        Assert.Equal(2, Texts("Carname").Length);
+        Assert.Null(Find<CarMenu>());
+        Assert.Contains("\"Money\":830", Save);
+    }
+
+    [Fact]
+    public void PartsListsModesPaintAndDecals()
+    {
+        BuyHatch();
+        Data.GameSave.driveParts.Add(new DriveParts { PartsName = "Turbo Diff", PartsPrice = 50 });
+        Run("click Garage", "call Garage.SelectPartsType 2");
+        Assert.Equal(new[] { "Turbo Diff" }, Texts("PartName"));
+        Run("click Parts Shop", "call Shop.DropDownPartsType 3", "click Garage", "click Parts Shop");
+        Assert.Equal(new[] { "Carbon Hood" }, Texts("PartName"));
+        Run("click Garage", "click UnMount");
+        Assert.Equal(Core.GameMode.Unmount, Core.Instance.gamemode);
+        Assert.Equal(Color.red, Find<Garage>().UnMountButton.GetComponent<Image>().color);
+        Run("click UnMount", "click UnMount", "call Garage.DeactivateUnmount");
+        Assert.Equal(Color.white, Find<Garage>().UnMountButton.GetComponent<Image>().color);
+        Run("click Blue", "click Turbo Hatch", "click Stripes", "click Exit", "click Close");
+        Assert.Equal(1, Core.Instance.ChosenColor);
+        Assert.Contains("\"Decals\":[1]", Save);
+        Assert.Null(Find<CarMenu>());
+        Assert.Null(Find<PartsInfo>());
+    }
+}
