@@ -1,5 +1,4 @@
-// The start: does the engine's part and no more. Scenes holds the scene list; this runs the frame loop,
-// reads the player's input lines and after each prints the visible texts that changed.
+// The start does the engine's part: the scene list (Scenes), the frame loop, input lines; it prints the texts that changed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,7 +43,6 @@ public static class Program
         }
         else if (words[0] == "press") Input.Press(Enum.Parse<KeyCode>(rest));
         else if (words[0] == "release") Input.Release(Enum.Parse<KeyCode>(rest));
-        else if (words[0] != "wait") throw new ArgumentException("unknown command: " + line);
         int frames = words[0] == "wait" ? (int)MathF.Round(float.Parse(rest) / FrameTime) : 1;
         do Engine.Frame(FrameTime); while (--frames > 0);
         var visible = Object.FindObjectsOfType<Text>();

@@ -1,5 +1,4 @@
-// The scene list, built as the engine would load it: 0 main menu, 1 garage with the car shops and parts shop,
-// 2 the online city. Objects with no script are blank placeholders where art would be.
+// The scene list, as the engine would load it: 0 main menu, 1 garage and shops, 2 online city. Objects with no script are placeholders for art.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,7 +91,6 @@ public static class Scenes
         menu.ContinueButton = Btn("Continue", null, menu.ContinueGame).gameObject;
         menu.ContinueButton.SetActive(false);
         menu.RequestPermission = Obj("RequestPermission", null, false);
-        Label("Permission", menu.RequestPermission.transform, "Storage permission is needed to save and load the game");
         Btn("New Game", null, menu.StartNewGame);
         Btn("Quit", null, menu.Quit);
     }
@@ -150,7 +148,7 @@ public static class Scenes
         var shop = partsShop.shop = partsShop.gameObject.AddComponent<Shop>();
         (partsShop.scrollRect, shop.core, shop.PartsButton) = (partsShop.gameObject.AddComponent<ScrollRect>(), core, garage.PartsButton);
         (shop.Content, shop.dropDownPartType) = (Obj("ShopList", partsShop.transform).transform, Add<Dropdown>("ShopPartsType", partsShop.transform));
-        shop.engineParts = new List<EngineParts> { new() { PartsName = "Cold Air Intake", PartsPrice = 250 }, new() { PartsName = "Forged Pistons", PartsPrice = 900 } };
+        shop.engineParts = new List<EngineParts> { new() { PartsName = "Cold Air Intake", PartsPrice = 250 } };
         shop.transmissionParts = new List<TransmissionParts> { new() { PartsName = "Close Ratio Gearbox", PartsPrice = 1200 } };
         shop.driveParts = new List<DriveParts> { new() { PartsName = "Limited Slip Diff", PartsPrice = 700 } };
         shop.bodyParts = new List<BodyParts> { new() { PartsName = "Carbon Hood", PartsPrice = 600 } };

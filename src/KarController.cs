@@ -16,7 +16,6 @@ namespace ralrito
 
         public float SpeedMPH => Vehiclecontroller.Speed * 2.237f;
 
-        // wheel revolutions a minute through the gear and the final drive
         public float EngineRPM => Mathf.Clamp(Mathf.Abs(Vehiclecontroller.Speed) / (2 * Mathf.PI * WheelRadius) * 60 * GearRatios[CurrentGear] * FinalDrive, IdleRPM, MaxEngineRPM);
 
         public void ShiftUp() { if (CurrentGear < GearRatios.Length - 1) CurrentGear++; }

@@ -1,6 +1,5 @@
-// Stand-in for the Photon plug-in and its game server (not the real ones): one room in this process; callbacks
-// come a frame later, as over a network. Buffered RPCs stay in the room and reach, by viewID, each later
-// connect. ConnectionFails or ServerFull make connects fail or find the server full.
+// Stand-in for the Photon plug-in and server (not the real ones): one room, callbacks a frame later, buffered RPCs
+// reaching each later connect by viewID; ConnectionFails and ServerFull are settings.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,13 +55,10 @@ public static class PhotonNetwork
         new GameObject("PhotonMono").AddComponent<PhotonHandler>();
         if (ConnectionFails) Send(b => b.OnConnectionFail(DisconnectCause.ExceptionOnConnect));
         else if (ServerFull) Send(b => b.OnPhotonMaxCccuReached());
-        else
-        {
-            connected = true;
-            actor++;
-            views = 0;
-            Send(b => b.OnConnectedToMaster());
-        }
+        else Send(b => b.OnConnectedToMaster());
+        connected = !ConnectionFails && !ServerFull;
+        actor++;
+        views = 0;
         return true;
     }
 

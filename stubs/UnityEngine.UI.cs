@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
         static int next = -1;
         public static void LoadScene(int sceneBuildIndex) => next = sceneBuildIndex;
 
-        // on the next frame: destroys the scene's objects, builds the scene, then wakes its active objects
+        // on the next frame
         internal static void Load()
         {
             int scene = next;

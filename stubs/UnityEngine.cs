@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine (not the engine): the engine types the game's scripts use, with a plain
-// player loop (Engine.Frame) and scene loading from the scene list that the start hands SceneManager.
+// Stand-in for the Unity engine (not the engine): the types the scripts use and a plain player loop, Engine.Frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
@@ -23,7 +21,7 @@ public class Object
     public static T[] FindObjectsOfType<T>() => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
     internal Object Copy() => (Object)MemberwiseClone();
 
-    // copies the object with its children and components; references inside the original point at the copies
+    // references inside the original point at the copies
     public static GameObject Instantiate(GameObject original)
     {
         var map = new Dictionary<Object, Object>();
@@ -79,14 +77,13 @@ public class GameObject : Object
         foreach (var t in transform.children.ToArray()) if (t.gameObject.active) t.gameObject.Wake();
     }
 
-    internal void Kill() { transform.SetParent(null); Gone(); }
-
-    void Gone()
+    internal void Kill()
     {
+        transform.SetParent(null);
         destroyed = true;
         all.Remove(this);
         comps.ForEach(c => c.destroyed = true);
-        transform.children.ForEach(t => t.gameObject.Gone());
+        foreach (var t in transform.children.ToArray()) t.gameObject.Kill();
     }
 
     internal GameObject Clone(Dictionary<Object, Object> map, Transform parent)
@@ -253,8 +250,7 @@ public static class Application
 {
     public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
     public static string version = "1.0";
-    public static string persistentDataPath = Directory.CreateDirectory(
-        Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StreetTuning")).FullName;
+    public static string persistentDataPath = System.IO.Path.GetTempPath();
     public static bool quitRequested;
     public static void Quit() => quitRequested = true;
 }
@@ -292,22 +288,14 @@ public static class JsonUtility
     }
 }
 
-public class WaitForSeconds
-{
-    internal float seconds;
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
-}
+public class WaitForSeconds(float seconds) { internal float seconds = seconds; }
 
 public class Texture : Object { }
 public class RenderTexture : Texture { public RenderTexture(int width, int height, int depth) { } }
 public class MeshCollider : Component { }
 public struct NetworkPlayer { }
 
-public class Camera : Behaviour
-{
-    public RenderTexture targetTexture;
-    public void Render() { }
-}
+public class Camera : Behaviour { public RenderTexture targetTexture; public void Render() { } }
 
 public class AudioSource : Behaviour
 {

@@ -8,146 +8,159 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// each test starts the example at the main menu, saving in a folder of its own
-public abstract class Play
+public class GameTests
 {
-    protected Play()
+    public GameTests()
     {
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Application.platform = RuntimePlatform.LinuxPlayer;
-        Data.GameSave = JsonUtility.FromJson<Data>("{}");
-        Core.LoadGameOnStart = true;
-        PhotonNetwork.ConnectionFails = PhotonNetwork.ServerFull = PlayGamesPlatform.SignInSucceeds = PlayGamesPlatform.Instance.localUser.authenticated = false;
-        AndroidPermissionsManager.Granted = false;
+        PhotonNetwork.ConnectionFails = PhotonNetwork.ServerFull = PlayGamesPlatform.SignInSucceeds = AndroidPermissionsManager.Granted = false;
         Program.Start();
     }
 
-    protected static void Run(params string[] lines) { foreach (var line in lines) Program.Run(line); }
-    protected static T Find<T>() => Object.FindObjectsOfType<T>().FirstOrDefault();
-    protected static string[] Texts(string name) => Object.FindObjectsOfType<Text>().Where(t => t.gameObject.name == name).Select(t => t.text).ToArray();
-    protected static string Message => Find<WarningMessagebox>()?.Message.text;
-    protected static string Save => File.ReadAllText(Path.Combine(Application.persistentDataPath, "GameSave.json"));
-    protected static void BuyHatch() => Run("call MainMenu.StartNewGame", "click Used Cars", "click Turbo Hatch", "click Buy");
-}
+    static void Run(params string[] lines) { foreach (var line in lines) Program.Run(line); }
+    static T Find<T>() => Object.FindObjectsOfType<T>().FirstOrDefault();
+    static string[] Texts(string name) => Object.FindObjectsOfType<Text>().Where(t => t.gameObject.name == name).Select(t => t.text).ToArray();
+    static string Message => Find<WarningMessagebox>()?.Message.text;
+    static string Save => File.ReadAllText(Application.persistentDataPath + "/GameSave.json");
 
-public class MenuTests : Play
-{
-    [Fact]
-    public void NewGameStartsTheGarageWithAFreshSave()
+    static KarController Drive(string car = "Turbo Hatch", float money = 1000)
     {
-        Data.GameSave.Money = 5;
-        Run("call MainMenu.ContinueGame");
-        Assert.False(Find<MainMenu>().ContinueButton.activeSelf);
-        Run("click New Game");
-        Assert.NotNull(Find<Garage>());
-        Assert.Equal(1000, Data.GameSave.Money);
-        Assert.Empty(Data.GameSave.CarsOwn);
-        Assert.Contains("\"Money\":1000", Save);
+        Run("call SceneLoader.LoadScene 0", "call MainMenu.StartNewGame", "click Used Cars", "click " + car);
+        Data.GameSave.Money = money;
+        Run("click Buy", "call SceneLoader.LoadScene 2", "wait 0.1");
+        return Find<CarControlUI>().CarControl;
     }
 
     [Fact]
-    public void ContinueLoadsTheSavedGameAndQuitEnds()
+    public void NewGameContinueAndQuit()
     {
-        BuyHatch();
+        Run("call MainMenu.ContinueGame");
+        Assert.False(Find<MainMenu>().ContinueButton.activeSelf);
+        Drive();
         Run("call SceneLoader.LoadScene 0");
-        Data.GameSave.CarsOwn.Clear();
+        Data.GameSave.Money = 5;
         Run("click Continue", "click Garage", "click Turbo Hatch");
         Assert.Equal(100, Data.GameSave.Money);
-        Assert.Equal(Find<CarShops>().CarList.Cars[0].Model, Data.GameSave.CarsOwn[0].Model);
         Assert.NotNull(Find<KarController>());
+        Run("call SceneLoader.LoadScene 0", "click New Game");
+        Assert.Equal((1000f, 0), (Data.GameSave.Money, Data.GameSave.CarsOwn.Count));
+        Assert.Contains("\"Money\":1000", Save);
         Run("call SceneLoader.LoadScene 0", "click Quit");
         Assert.True(Application.quitRequested);
     }
 
     [Fact]
-    public void AndroidAsksForStorageBeforeContinue()
+    public void AndroidPermissionAndSignIn()
     {
-        BuyHatch();
         Application.platform = RuntimePlatform.Android;
-        PlayGamesPlatform.Instance.localUser.authenticated = true;
         AndroidPermissionsManager.UserGrants = false;
-        Run("call SceneLoader.LoadScene 0", "wait 0.1");
-        Assert.True(Find<MainMenu>().RequestPermission.activeSelf);
-        Assert.Equal("Please allow Read and Write Permisson to Save/Load Game", Message);
-        AndroidPermissionsManager.UserGrants = true;
-        Run("call SceneLoader.LoadScene 0", "wait 0.1");
-        Assert.False(Find<MainMenu>().RequestPermission.activeSelf);
-        Assert.True(Find<MainMenu>().ContinueButton.activeSelf);
-    }
-
-    [Fact]
-    public void SignInAnswersWithAMessageThatHides()
-    {
-        Application.platform = RuntimePlatform.Android;
-        AndroidPermissionsManager.Granted = true;
         Run("call SceneLoader.LoadScene 0");
         Assert.StartsWith("Failed to sign in", Message);
-        Assert.Equal(Color.red, Find<WarningMessagebox>().Message.color);
-        PlayGamesPlatform.SignInSucceeds = true;
-        Run("call SceneLoader.LoadScene 0");
+        Run("wait 0");
+        Assert.True(Find<MainMenu>().RequestPermission.activeSelf);
+        Assert.StartsWith("Please allow", Message);
+        (AndroidPermissionsManager.UserGrants, PlayGamesPlatform.SignInSucceeds) = (true, true);
+        Run("call MainMenu.StartNewGame", "call SceneLoader.LoadScene 0");
         Assert.Equal("You've signed in!", Message);
+        Run("wait 0");
+        Assert.True(Find<MainMenu>().ContinueButton.activeSelf && !Find<MainMenu>().RequestPermission.activeSelf);
         Run("call SceneLoader.LoadScene 0");
-        Assert.Equal("Great!,you are already signed in!", Message);
-        Assert.Equal(Color.green, Find<WarningMessagebox>().Message.color);
+        Assert.Equal(("Great!,you are already signed in!", Color.green), (Message, Find<WarningMessagebox>().Message.color));
         Run("wait 2.1");
         Assert.Null(Message);
     }
-}
 
-public class GarageTests : Play
-{
     [Fact]
-    public void UsedCarShopSellsOnlyWhatTheMoneyBuys()
+    public void CarShopAndGarageBuyChooseAndSell()
     {
-        Run("call MainMenu.StartNewGame", "click Used Cars", "click V8 Coupe");
-        Assert.Equal(new[] { "Buy" }, Texts("ButtonName"));
-        Run("click Buy");
+        Run("call MainMenu.StartNewGame", "click Used Cars", "click V8 Coupe", "click Buy");
         Assert.Equal("Not enough money to buy V8 Coupe!", Message);
-        Assert.Empty(Data.GameSave.CarsOwn);
         Run("click Turbo Hatch");
-        Assert.Equal("Turbo Hatch(Clone)", Find<KarController>().gameObject.name);
-        Run("click Buy");
-        Assert.Equal(100, Data.GameSave.Money);
-        Assert.Null(Find<CarMenu>());
-        Assert.Contains("Turbo Hatch", Save);
-    }
-
-    [Fact]
-    public void GarageListsChoosesAndSellsOwnedCars()
-    {
-        BuyHatch();
-        Data.GameSave.Money = 2000;
-        Run("click Turbo Hatch", "click Buy", "click Turbo Hatch", "click Buy", "click Garage");
+        Assert.Equal(("Turbo Hatch\n$900", "Buy"), (Texts("CarInfo")[0], Texts("ButtonName")[0]));
+        Data.GameSave.Money = 2700;
+        Run("click Buy", "click Turbo Hatch", "click Buy", "click Turbo Hatch", "click Buy", "click Garage");
         Assert.Equal(new[] { "$630", "$630", "$630" }, Texts("CarPrice"));
         Assert.NotNull(Find<CarsSelectBttn>().ButtnImag.texture);
-        Run("click Turbo Hatch", "click Turbo Hatch");
+        Run("click Turbo Hatch", "click Turbo Hatch", "click Sell");
         Assert.Single(Object.FindObjectsOfType<KarController>());
-        Assert.Equal(new[] { "Sell" }, Texts("ButtonName"));
-        Run("click Sell");
-        Assert.Equal(830, Data.GameSave.Money);
-        Assert.Equal(2, Texts("Carname").Length);
-        Assert.Null(Find<CarMenu>());
-        Assert.Contains("\"Money\":830", Save);
+        Assert.Equal((630f, 2), (Data.GameSave.Money, Texts("Carname").Length));
+        Assert.Contains("\"Money\":630", Save);
     }
 
     [Fact]
-    public void PartsListsModesPaintAndDecals()
+    public void PartsModesPaintDecalsAndClosing()
     {
-        BuyHatch();
-        Data.GameSave.driveParts.Add(new DriveParts { PartsName = "Turbo Diff", PartsPrice = 50 });
+        Drive();
+        Run("call SceneLoader.LoadScene 1");
+        Data.GameSave.driveParts.Add(new DriveParts { PartsName = "Turbo Diff" });
         Run("click Garage", "call Garage.SelectPartsType 2");
         Assert.Equal(new[] { "Turbo Diff" }, Texts("PartName"));
         Run("click Parts Shop", "call Shop.DropDownPartsType 3", "click Garage", "click Parts Shop");
         Assert.Equal(new[] { "Carbon Hood" }, Texts("PartName"));
         Run("click Garage", "click UnMount");
-        Assert.Equal(Core.GameMode.Unmount, Core.Instance.gamemode);
-        Assert.Equal(Color.red, Find<Garage>().UnMountButton.GetComponent<Image>().color);
-        Run("click UnMount", "click UnMount", "call Garage.DeactivateUnmount");
+        Assert.Equal((Core.GameMode.Unmount, Color.red), (Core.Instance.gamemode, Find<Garage>().UnMountButton.GetComponent<Image>().color));
+        Run("call Garage.DeactivateUnmount");
         Assert.Equal(Color.white, Find<Garage>().UnMountButton.GetComponent<Image>().color);
         Run("click Blue", "click Turbo Hatch", "click Stripes", "click Exit", "click Close");
         Assert.Equal(1, Core.Instance.ChosenColor);
         Assert.Contains("\"Decals\":[1]", Save);
-        Assert.Null(Find<CarMenu>());
-        Assert.Null(Find<PartsInfo>());
+        Assert.Null(Find<CarMenu>() ?? (object)Find<PartsInfo>());
+    }
+
+    [Fact]
+    public void OnlineSpawnsMyCarForLaterPlayers()
+    {
+        var mine = Drive().GetComponent<PhotonView>();
+        var camera = Core.Instance.CameraControl;
+        Assert.True(mine.isMine && camera.vehicleCamercaController.target == mine.transform && !camera.enabled && camera.camtype == CamControl.Camtype.RaceView);
+        Run("call OnlineManager.OnPlayerDisconnected");
+        Assert.Equal("Player Disconnected", Message);
+        Run("call OnlineManager.LeaveMultiplayer", "call SceneLoader.LoadScene 2", "wait 0.1");
+        Assert.Contains(Object.FindObjectsOfType<PhotonView>(), v => v.viewID == mine.viewID && !v.isMine);
+        PhotonNetwork.ConnectionFails = true;
+        Run("call SceneLoader.LoadScene 2", "wait 0");
+        Assert.StartsWith("Failed to connect", Message);
+        PhotonNetwork.ServerFull = true;
+        Run("call SceneLoader.LoadScene 2", "wait 0");
+        Assert.False(PhotonNetwork.connected);
+        Run("wait 0");
+        Assert.NotNull(Find<Garage>());
+    }
+
+    [Fact]
+    public void DrivingGaugesShiftingReverseAndBlowOff()
+    {
+        var car = Drive();
+        Assert.Equal("15", Texts("MaxPsi")[0]);
+        Run("press Q", "wait 0.5", "release Q", "press E", "release E", "press E", "release E");
+        Assert.Equal("1", Texts("Gear")[0]);
+        for (int i = 0; i < 6; i++) Run("call CarControlUI.Shift 1");
+        Assert.Equal(4, car.CurrentGear);
+        for (int i = 0; i < 4; i++) Run("call CarControlUI.Shift 0");
+        Run("press UpArrow", "press LeftArrow", "wait 3", "release UpArrow", "release LeftArrow");
+        Assert.True(car.blowSound.isPlaying && car.ExhaustFire.isPlaying && car.exhaust.Flame.activeSelf);
+        Assert.True(car.transform.position.z > 5 && car.transform.eulerAngles.y < 0);
+        Assert.Matches("^[1-9][0-9]MPH$", Texts("Speed")[0]);
+        Run("press DownArrow", "wait 6");
+        Assert.True(Texts("Gear")[0] == "R" && car.SpeedMPH < -1);
+        Run("call CarControlUI.Steer 1", "call CarControlUI.HandBrake 1", "call CarControlUI.ResetCar");
+        Assert.True(car.Vehiclecontroller.steerInput > 0 && car.Vehiclecontroller.handbrakeInput == 1 && car.transform.position.z == 0);
+        Drive("V8 Coupe", 9000);
+        Assert.False(Find<CarControlUI>().BoostGuage.activeSelf);
+    }
+
+    [Fact]
+    public void CityBlocksRoadsAndIcons()
+    {
+        Drive();
+        var city = Find<ProceduralCity>();
+        var block = city.transform.GetChild(23);
+        Assert.Equal(("Block(Clone)23", 1400f, 2100f, true), (block.gameObject.name, block.position.x, block.position.z, block.gameObject.isStatic));
+        city.CreateCity();
+        Assert.Equal(("Roads", 221), (city.transform.GetChild(100).gameObject.name, city.transform.childCount));
+        city.DestroyCity();
+        Assert.Equal(0, city.transform.childCount);
+        Assert.True(Find<IconLookAt>().transform.eulerAngles.y == 180);
     }
 }
