@@ -1,6 +1,5 @@
 // The scene list, as the engine would load it: 0 main menu, 1 garage and shops, 2 online city. Objects with no script are placeholders for art.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using VehicleBehaviour;
@@ -148,10 +147,10 @@ public static class Scenes
         var shop = partsShop.shop = partsShop.gameObject.AddComponent<Shop>();
         (partsShop.scrollRect, shop.core, shop.PartsButton) = (partsShop.gameObject.AddComponent<ScrollRect>(), core, garage.PartsButton);
         (shop.Content, shop.dropDownPartType) = (Obj("ShopList", partsShop.transform).transform, Add<Dropdown>("ShopPartsType", partsShop.transform));
-        shop.engineParts = new List<EngineParts> { new() { PartsName = "Cold Air Intake", PartsPrice = 250 } };
-        shop.transmissionParts = new List<TransmissionParts> { new() { PartsName = "Close Ratio Gearbox", PartsPrice = 1200 } };
-        shop.driveParts = new List<DriveParts> { new() { PartsName = "Limited Slip Diff", PartsPrice = 700 } };
-        shop.bodyParts = new List<BodyParts> { new() { PartsName = "Carbon Hood", PartsPrice = 600 } };
+        shop.engineParts = new() { new() { PartsName = "Cold Air Intake", PartsPrice = 250 } };
+        shop.transmissionParts = new() { new() { PartsName = "Close Ratio Gearbox", PartsPrice = 1200 } };
+        shop.driveParts = new() { new() { PartsName = "Limited Slip Diff", PartsPrice = 700 } };
+        shop.bodyParts = new() { new() { PartsName = "Carbon Hood", PartsPrice = 600 } };
 
         var panels = new[] { panel.gameObject, used, partsShop.gameObject };
         void Show(GameObject shown) { foreach (var p in panels) p.SetActive(p == shown); }
