@@ -142,7 +142,7 @@ public class GameTests
         Assert.True(car.blowSound.isPlaying && car.ExhaustFire.isPlaying && car.exhaust.Flame.activeSelf);
         Assert.True(car.transform.position.z > 5 && car.transform.eulerAngles.y < 0);
         Assert.Matches("^[1-9][0-9]MPH$", Texts("Speed")[0]);
-        Run("press DownArrow", "wait 6");
+        Run("press DownArrow", "wait 6", "release DownArrow");
         Assert.True(Texts("Gear")[0] == "R" && car.SpeedMPH < -1);
         Run("call CarControlUI.Steer 1", "call CarControlUI.HandBrake 1", "call CarControlUI.ResetCar");
         Assert.True(car.Vehiclecontroller.steerInput > 0 && car.Vehiclecontroller.handbrakeInput == 1 && car.transform.position.z == 0);
