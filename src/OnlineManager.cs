@@ -29,7 +29,7 @@ public class OnlineManager : Photon.PunBehaviour
         PhotonNetwork.Disconnect();
     }
 
-    public void OnPlayerDisconnected(NetworkPlayer player)
+    public override void OnPhotonPlayerDisconnected(PhotonPlayer player)
     {
        Core.Instance.warningmessagebox.WarningMessage("Player Disconnected");
     }

@@ -53,7 +53,7 @@ public class ProceduralCity : MonoBehaviour {
 
         //roads
 
-        if (StreetRoads.Length < 1) return;
+        if (StreetRoads.Length < 2) return;
 
         for (int x = 0; x < CityWidth + 1; x++)
         {

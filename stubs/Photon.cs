@@ -16,6 +16,7 @@ namespace Photon
         public virtual void OnConnectionFail(DisconnectCause cause) { }
         public virtual void OnCreatedRoom() { }
         public virtual void OnJoinedRoom() { }
+        public virtual void OnPhotonPlayerDisconnected(PhotonPlayer player) { }
     }
 }
 
@@ -24,6 +25,7 @@ public enum PhotonTargets { OthersBuffered }
 public class PunRPC : Attribute { }
 public class TypedLobby { public static readonly TypedLobby Default = new(); }
 public class RoomOptions { public byte MaxPlayers; }
+public class PhotonPlayer { }
 
 public class PhotonView : MonoBehaviour
 {

@@ -293,7 +293,6 @@ public class WaitForSeconds(float seconds) { internal float seconds = seconds; }
 public class Texture : Object { }
 public class RenderTexture : Texture { public RenderTexture(int width, int height, int depth) { } }
 public class MeshCollider : Component { }
-public struct NetworkPlayer { }
 
 public class Camera : Behaviour { public RenderTexture targetTexture; public void Render() { } }
 

@@ -114,7 +114,7 @@ public class GameTests
         var mine = Drive().GetComponent<PhotonView>();
         var camera = Core.Instance.CameraControl;
         Assert.True(mine.isMine && camera.vehicleCamercaController.target == mine.transform && !camera.enabled && camera.camtype == CamControl.Camtype.RaceView);
-        Run("call OnlineManager.OnPlayerDisconnected");
+        Run("call OnlineManager.OnPhotonPlayerDisconnected");
         Assert.Equal("Player Disconnected", Message);
         Run("call OnlineManager.LeaveMultiplayer", "call SceneLoader.LoadScene 2", "wait 0.1");
         Assert.Contains(Object.FindObjectsOfType<PhotonView>(), v => v.viewID == mine.viewID && !v.isMine);
@@ -159,6 +159,9 @@ public class GameTests
         Assert.Equal(("Block(Clone)23", 1400f, 2100f, true), (block.gameObject.name, block.position.x, block.position.z, block.gameObject.isStatic));
         city.CreateCity();
         Assert.Equal(("Roads", 221), (city.transform.GetChild(100).gameObject.name, city.transform.childCount));
+        city.StreetRoads = city.StreetRoads[..1];
+        city.CreateCity();
+        Assert.Equal(100, city.transform.childCount);
         city.DestroyCity();
         Assert.Equal(0, city.transform.childCount);
         Assert.True(Find<IconLookAt>().transform.eulerAngles.y == 180);
