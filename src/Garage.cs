@@ -81,7 +81,7 @@ public class Garage : MonoBehaviour {
             var carsbttn = CarsSelectBttns[i].GetComponent<CarsSelectBttn>();
 
             CarsSelectBttns[i].SetActive(true);
-            carsbttn.ButtnImag.texture = (Texture)core.RenderPartsImage(Data.GameSave.CarsOwn[i], null,
+            carsbttn.ButtnImag.texture = core.RenderPartsImage(Data.GameSave.CarsOwn[i], null,
                                   Core.RenderViews[0], core.CarPartsPreview, core.RenderCamera);
             carsbttn.Carname.text = Data.GameSave.CarsOwn[i].CarName;
             carsbttn.CarPrice.text = Core.CalculateCarPrice(Data.GameSave.CarsOwn[i]).ToString("C0");

@@ -36,7 +36,7 @@ public class ProceduralCity : MonoBehaviour {
                 Vector3 BlockPos = new Vector3(x * Offset, 0, y * Offset);
                 GameObject blockGroup = new GameObject();
                 //block
-                GameObject block = Instantiate(CityBlocks[0]) as GameObject;
+                GameObject block = Instantiate(CityBlocks[0]);
                 block.transform.SetParent(blockGroup.transform);
                 blockGroup.name = block.name+(x.ToString() + y.ToString());
             
@@ -66,7 +66,7 @@ public class ProceduralCity : MonoBehaviour {
                 Vector3 RoadPos = new Vector3((x * Offset)-Offset/2, 0, (y * Offset)-Offset/2);
                 GameObject FrontRoad = null;
                 GameObject siderRoad = null;
-                GameObject CornerRoad = Instantiate(StreetRoads[1]) as GameObject;
+                GameObject CornerRoad = Instantiate(StreetRoads[1]);
                 CornerRoad.transform.SetParent(this.transform);
                 CornerRoad.transform.localPosition = RoadPos;
                 CornerRoad.transform.SetParent(RoadGroup.transform);
@@ -77,7 +77,7 @@ public class ProceduralCity : MonoBehaviour {
                 if (y < CityHeight)
                 {
                      Vector3 RoadPos2 = new Vector3((x * Offset) - Offset / 2, 0, (y * Offset) );
-                     FrontRoad = Instantiate(StreetRoads[0]) as GameObject;
+                     FrontRoad = Instantiate(StreetRoads[0]);
                     FrontRoad.transform.SetParent(this.transform);
                     FrontRoad.transform.localPosition = RoadPos2;
                     FrontRoad.transform.SetParent(RoadGroup.transform);
@@ -85,7 +85,7 @@ public class ProceduralCity : MonoBehaviour {
                 if (x < CityWidth)
                 {
                     Vector3 RoadPos2 = new Vector3((x * Offset), 0, (y * Offset) - Offset / 2);
-                    siderRoad = Instantiate(StreetRoads[0]) as GameObject;
+                    siderRoad = Instantiate(StreetRoads[0]);
                     siderRoad.transform.SetParent(this.transform);
                     siderRoad.transform.localPosition = RoadPos2;
                     siderRoad.transform.rotation = Quaternion.Euler(0,90,0);
