@@ -106,10 +106,10 @@ public class OnlineManager : Photon.PunBehaviour
     void SpawnCar(string carstring,int id)
     {
      
-        Cars TestCar = JsonUtility.FromJson<Cars>(carstring);
-        Core.Instance.MergeNetworkCar(TestCar);
+        Cars NetworkCar = JsonUtility.FromJson<Cars>(carstring);
+        Core.Instance.MergeNetworkCar(NetworkCar);
 
-        var SpawnedCar = Core.Instance.InstantiateCarOnNetwork(TestCar,SpawnLocation);
+        var SpawnedCar = Core.Instance.InstantiateCarOnNetwork(NetworkCar,SpawnLocation);
         PhotonView nView = SpawnedCar.GetComponent<PhotonView>();
         nView.viewID = id;
         print("testing rpc");

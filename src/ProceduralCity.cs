@@ -65,7 +65,7 @@ public class ProceduralCity : MonoBehaviour {
                 RoadGroup.name = "Roads";
                 Vector3 RoadPos = new Vector3((x * Offset)-Offset/2, 0, (y * Offset)-Offset/2);
                 GameObject FrontRoad = null;
-                GameObject siderRoad = null;
+                GameObject sideRoad = null;
                 GameObject CornerRoad = Instantiate(StreetRoads[1]);
                 CornerRoad.transform.SetParent(this.transform);
                 CornerRoad.transform.localPosition = RoadPos;
@@ -85,12 +85,12 @@ public class ProceduralCity : MonoBehaviour {
                 if (x < CityWidth)
                 {
                     Vector3 RoadPos2 = new Vector3((x * Offset), 0, (y * Offset) - Offset / 2);
-                    siderRoad = Instantiate(StreetRoads[0]);
-                    siderRoad.transform.SetParent(this.transform);
-                    siderRoad.transform.localPosition = RoadPos2;
-                    siderRoad.transform.rotation = Quaternion.Euler(0,90,0);
-                    siderRoad.name = "SideRoad";
-                    siderRoad.transform.SetParent(RoadGroup.transform);
+                    sideRoad = Instantiate(StreetRoads[0]);
+                    sideRoad.transform.SetParent(this.transform);
+                    sideRoad.transform.localPosition = RoadPos2;
+                    sideRoad.transform.rotation = Quaternion.Euler(0,90,0);
+                    sideRoad.name = "SideRoad";
+                    sideRoad.transform.SetParent(RoadGroup.transform);
                 }
              
                 //merging roads
@@ -99,7 +99,7 @@ public class ProceduralCity : MonoBehaviour {
                 RoadGroup.isStatic = true;
                 DestroyImmediate(CornerRoad);
                 DestroyImmediate(FrontRoad);
-                DestroyImmediate(siderRoad);
+                DestroyImmediate(sideRoad);
             }
         }
      
